@@ -1,0 +1,9 @@
+namespace Dymbrary.Localization
+{
+    public enum ELanguage
+    {
+        FR,
+        ES,
+        EN
+    }
+}

@@ -1,0 +1,6 @@
+namespace Dymbrary.ViewModels
+{
+    public interface IRegion
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dymension.Modules.LockedMenu.Model
+{
+    public enum ELockScreenType
+    {
+        LockWithUnlock
+    }
+}

@@ -1,0 +1,9 @@
+using Prism.Events;
+
+namespace Launcher.Core.Events
+{
+    public class LauncherAggregator : EventAggregator
+    {
+        public static readonly LauncherAggregator Instance = new LauncherAggregator();
+    }
+}

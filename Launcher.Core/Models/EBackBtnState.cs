@@ -1,0 +1,10 @@
+namespace Launcher.Core.Models
+{
+    public enum EBackBtnState
+    {
+        Normal,
+        Press,
+        Released,
+        Manipulation
+    }
+}
