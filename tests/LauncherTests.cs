@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using Dymbrary.Localization;
 using Dymbrary.Models;
+using Dymbrary.Utils;
 using Launcher.Core.DataManagers;
 using Launcher.Core.Events;
 using Launcher.Core.Models;
@@ -90,16 +91,16 @@ namespace Launcher.Tests
         public void ConfigurationFileFillsSettingsAndApplicationsOrGivesDefaults()
         {
             DataWrapper.LoadConfiguration();
-            Assert.Equal(DataWrapper.HashPassword(""), GlobalSettings.Instance.Password);
+            Assert.Equal(PasswordUtils.HashPassword(""), GlobalSettings.Instance.Password);
             Assert.Equal(120, GlobalSettings.Instance.IdleTimer);
             Assert.Equal(ELanguage.EN, GlobalSettings.Instance.CurrentLanguage);
 
             File.WriteAllText(DataWrapper.ConfigurationPath, "<Configuration><Applications><ApplicationModel><Name>Quiz</Name>"
-                + "<IsClosable>true</IsClosable></ApplicationModel></Applications><Password>" + Convert.ToBase64String(DataWrapper.HashPassword("1234"))
+                + "<IsClosable>true</IsClosable></ApplicationModel></Applications><Password>" + Convert.ToBase64String(PasswordUtils.HashPassword("1234"))
                 + "</Password><IdleTimer>30</IdleTimer><DefaultLanguage>ES</DefaultLanguage></Configuration>");
             DataWrapper.LoadConfiguration();
 
-            Assert.Equal(DataWrapper.HashPassword("1234"), GlobalSettings.Instance.Password);
+            Assert.Equal(PasswordUtils.HashPassword("1234"), GlobalSettings.Instance.Password);
             Assert.Equal(30, GlobalSettings.Instance.IdleTimer);
             Assert.Equal(ELanguage.ES, GlobalSettings.Instance.CurrentLanguage);
             var application = Assert.Single(new LauncherViewModel().Applications);
@@ -119,7 +120,7 @@ namespace Launcher.Tests
             DataWrapper.LoadConfiguration();
 
             Assert.True(closed);
-            Assert.Equal(DataWrapper.HashPassword("secret"), GlobalSettings.Instance.Password);
+            Assert.Equal(PasswordUtils.HashPassword("secret"), GlobalSettings.Instance.Password);
             Assert.Equal(45, GlobalSettings.Instance.IdleTimer);
             Assert.Equal(ELanguage.FR, GlobalSettings.Instance.CurrentLanguage);
         }

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using System.Windows.Input;
 using Dymension.Modules.LockedMenu.Model;
+using Dymbrary.Utils;
 using Dymbrary.ViewModels;
 using Prism.Commands;
 
@@ -58,10 +57,7 @@ namespace Dymension.Modules.LockedMenu.ViewModel
 
         public void Unlock(string password)
         {
-            using (var sha = SHA256.Create())
-            {
-                IsLocked = !sha.ComputeHash(Encoding.UTF8.GetBytes(password)).SequenceEqual(BytePassword);
-            }
+            IsLocked = !PasswordUtils.HashPassword(password).SequenceEqual(BytePassword);
         }
 
         private void Run(MenuControlViewModel menuControl)

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using System.Xml.Serialization;
 using Dymbrary.Localization;
 using Dymbrary.Models;
+using Dymbrary.Utils;
 using Launcher.Core.Models;
 
 namespace Launcher.Core.DataManagers
@@ -30,7 +29,7 @@ namespace Launcher.Core.DataManagers
                     configuration = (Configuration)Serializer.Deserialize(stream);
                 }
             }
-            GlobalSettings.Instance.Password = configuration.Password ?? HashPassword("");
+            GlobalSettings.Instance.Password = configuration.Password ?? PasswordUtils.HashPassword("");
             GlobalSettings.Instance.IdleTimer = configuration.IdleTimer;
             GlobalSettings.Instance.DefaultLanguage = configuration.DefaultLanguage;
             GlobalSettings.Instance.CurrentLanguage = configuration.DefaultLanguage;
@@ -53,14 +52,6 @@ namespace Launcher.Core.DataManagers
                     IdleTimer = GlobalSettings.Instance.IdleTimer,
                     DefaultLanguage = GlobalSettings.Instance.DefaultLanguage
                 });
-            }
-        }
-
-        public static byte[] HashPassword(string password)
-        {
-            using (var sha = SHA256.Create())
-            {
-                return sha.ComputeHash(Encoding.UTF8.GetBytes(password));
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using Dymbrary.Localization;
+using Dymbrary.Utils;
 using Dymbrary.ViewModels;
 using Launcher.Core.DataManagers;
 using Launcher.Core.Models;
@@ -33,7 +34,7 @@ namespace Launcher.Core.ViewModels.MainScreens
         {
             if (!string.IsNullOrEmpty(NewPassword))
             {
-                GlobalSettings.Instance.Password = DataWrapper.HashPassword(NewPassword);
+                GlobalSettings.Instance.Password = PasswordUtils.HashPassword(NewPassword);
                 NewPassword = null;
             }
             DataWrapper.SaveConfiguration();
