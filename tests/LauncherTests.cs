@@ -103,6 +103,7 @@ namespace Launcher.Tests
             Assert.Equal(PasswordUtils.HashPassword("1234"), GlobalSettings.Instance.Password);
             Assert.Equal(30, GlobalSettings.Instance.IdleTimer);
             Assert.Equal(ELanguage.ES, GlobalSettings.Instance.CurrentLanguage);
+            new LauncherViewModel().Close();
             var application = Assert.Single(new LauncherViewModel().Applications);
             Assert.Equal("Quiz", application.Name);
             Assert.True(application.IsClosable);

@@ -365,7 +365,7 @@ namespace Launcher.ViewModels
 
         private void OnAppClosed(object sender, EventArgs e)
         {
-            CloseApp();
+            Application.Current.Dispatcher.BeginInvoke((Action)CloseApp);
         }
 
         public void CloseApp()

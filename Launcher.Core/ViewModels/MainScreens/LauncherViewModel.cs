@@ -22,7 +22,7 @@ namespace Launcher.Core.ViewModels.MainScreens
 
         public void Close()
         {
-            Applications.Clear();
+            Applications = new ObservableCollection<ApplicationModel>();
         }
 
         private void OnLaunch(ApplicationModel application)
