@@ -1,4 +1,3 @@
-using System;
 using System.Windows;
 using Launcher.ViewModels;
 
@@ -10,8 +9,8 @@ namespace Launcher.Views
         {
             InitializeComponent();
             DataContext = widgetViewModel;
-            widgetViewModel.ApplicationLaunched += (sender, e) => Dispatcher.BeginInvoke((Action)Show);
-            widgetViewModel.ApplicationClosed += (sender, e) => Dispatcher.BeginInvoke((Action)Hide);
+            widgetViewModel.ApplicationLaunched += (sender, e) => Show();
+            widgetViewModel.ApplicationClosed += (sender, e) => Hide();
         }
     }
 }
