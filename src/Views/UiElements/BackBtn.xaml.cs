@@ -12,13 +12,13 @@ namespace Launcher.Views.UiElements
     {
         #region RoutedEvent
 
-        public static readonly RoutedEvent BactButtonComputeEvent =
-            EventManager.RegisterRoutedEvent("BactButtonCompute", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(BackBtn));
+        public static readonly RoutedEvent BackButtonComputeEvent =
+            EventManager.RegisterRoutedEvent("BackButtonCompute", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(BackBtn));
 
-        public event RoutedEventHandler BactButtonCompute
+        public event RoutedEventHandler BackButtonCompute
         {
-            add { AddHandler(BactButtonComputeEvent, value); }
-            remove { RemoveHandler(BactButtonComputeEvent, value); }
+            add { AddHandler(BackButtonComputeEvent, value); }
+            remove { RemoveHandler(BackButtonComputeEvent, value); }
         }
         #endregion
 
@@ -45,21 +45,21 @@ namespace Launcher.Views.UiElements
             BackBtn btnSwitch = sender as BackBtn;
             if (btnSwitch != null)
             {
-                if (btnSwitch.BthRetour.Margin.Left + e.DeltaManipulation.Translation.X <= 67)
+                if (btnSwitch.BtnRetour.Margin.Left + e.DeltaManipulation.Translation.X <= 67)
                 {
-                    btnSwitch.BthRetour.Margin = new Thickness(
-                        btnSwitch.BthRetour.Margin.Left + e.DeltaManipulation.Translation.X,
-                        btnSwitch.BthRetour.Margin.Top,
-                        btnSwitch.BthRetour.Margin.Right,
-                        btnSwitch.BthRetour.Margin.Bottom);
+                    btnSwitch.BtnRetour.Margin = new Thickness(
+                        btnSwitch.BtnRetour.Margin.Left + e.DeltaManipulation.Translation.X,
+                        btnSwitch.BtnRetour.Margin.Top,
+                        btnSwitch.BtnRetour.Margin.Right,
+                        btnSwitch.BtnRetour.Margin.Bottom);
 
-                    if (btnSwitch.BthRetour.Margin.Left < 30)
+                    if (btnSwitch.BtnRetour.Margin.Left < 30)
                     {
-                        btnSwitch.BthRetour.Margin = new Thickness(
+                        btnSwitch.BtnRetour.Margin = new Thickness(
                             10,
-                            btnSwitch.BthRetour.Margin.Top,
-                            btnSwitch.BthRetour.Margin.Right,
-                            btnSwitch.BthRetour.Margin.Bottom);
+                            btnSwitch.BtnRetour.Margin.Top,
+                            btnSwitch.BtnRetour.Margin.Right,
+                            btnSwitch.BtnRetour.Margin.Bottom);
                     }
 
                 }
@@ -71,14 +71,14 @@ namespace Launcher.Views.UiElements
             BackBtn btnSwitch = sender as BackBtn;
             if (btnSwitch != null)
             {
-                if (btnSwitch.BthRetour.Margin.Left == 10)
+                if (btnSwitch.BtnRetour.Margin.Left == 10)
                 {
-                    RaiseEvent(new RoutedEventArgs(BactButtonComputeEvent));
-                    btnSwitch.BthRetour.Margin = new Thickness(
+                    RaiseEvent(new RoutedEventArgs(BackButtonComputeEvent));
+                    btnSwitch.BtnRetour.Margin = new Thickness(
                         66.5,
-                        btnSwitch.BthRetour.Margin.Top,
-                        btnSwitch.BthRetour.Margin.Right,
-                        btnSwitch.BthRetour.Margin.Bottom);
+                        btnSwitch.BtnRetour.Margin.Top,
+                        btnSwitch.BtnRetour.Margin.Right,
+                        btnSwitch.BtnRetour.Margin.Bottom);
                     
                 }
 
@@ -103,7 +103,7 @@ namespace Launcher.Views.UiElements
 
         private void BackBtn_OnMouseDown(object sender, MouseButtonEventArgs e)
         {
-            RaiseEvent(new RoutedEventArgs(BactButtonComputeEvent));
+            RaiseEvent(new RoutedEventArgs(BackButtonComputeEvent));
         }
     }
 }
