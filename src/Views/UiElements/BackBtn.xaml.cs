@@ -42,24 +42,24 @@ namespace Launcher.Views.UiElements
         
         private void BackBtn_OnManipulationDelta(object sender, ManipulationDeltaEventArgs e)
         {
-            BackBtn btnSwitch = sender as BackBtn;
-            if (btnSwitch != null)
+            BackBtn backBtn = sender as BackBtn;
+            if (backBtn != null)
             {
-                if (btnSwitch.BtnRetour.Margin.Left + e.DeltaManipulation.Translation.X <= 67)
+                if (backBtn.BtnRetour.Margin.Left + e.DeltaManipulation.Translation.X <= 67)
                 {
-                    btnSwitch.BtnRetour.Margin = new Thickness(
-                        btnSwitch.BtnRetour.Margin.Left + e.DeltaManipulation.Translation.X,
-                        btnSwitch.BtnRetour.Margin.Top,
-                        btnSwitch.BtnRetour.Margin.Right,
-                        btnSwitch.BtnRetour.Margin.Bottom);
+                    backBtn.BtnRetour.Margin = new Thickness(
+                        backBtn.BtnRetour.Margin.Left + e.DeltaManipulation.Translation.X,
+                        backBtn.BtnRetour.Margin.Top,
+                        backBtn.BtnRetour.Margin.Right,
+                        backBtn.BtnRetour.Margin.Bottom);
 
-                    if (btnSwitch.BtnRetour.Margin.Left < 30)
+                    if (backBtn.BtnRetour.Margin.Left < 30)
                     {
-                        btnSwitch.BtnRetour.Margin = new Thickness(
+                        backBtn.BtnRetour.Margin = new Thickness(
                             10,
-                            btnSwitch.BtnRetour.Margin.Top,
-                            btnSwitch.BtnRetour.Margin.Right,
-                            btnSwitch.BtnRetour.Margin.Bottom);
+                            backBtn.BtnRetour.Margin.Top,
+                            backBtn.BtnRetour.Margin.Right,
+                            backBtn.BtnRetour.Margin.Bottom);
                     }
 
                 }
@@ -68,17 +68,17 @@ namespace Launcher.Views.UiElements
 
         private void BackBtn_OnManipulationCompleted(object sender, ManipulationCompletedEventArgs e)
         {
-            BackBtn btnSwitch = sender as BackBtn;
-            if (btnSwitch != null)
+            BackBtn backBtn = sender as BackBtn;
+            if (backBtn != null)
             {
-                if (btnSwitch.BtnRetour.Margin.Left == 10)
+                if (backBtn.BtnRetour.Margin.Left == 10)
                 {
                     RaiseEvent(new RoutedEventArgs(BackButtonComputeEvent));
-                    btnSwitch.BtnRetour.Margin = new Thickness(
+                    backBtn.BtnRetour.Margin = new Thickness(
                         66.5,
-                        btnSwitch.BtnRetour.Margin.Top,
-                        btnSwitch.BtnRetour.Margin.Right,
-                        btnSwitch.BtnRetour.Margin.Bottom);
+                        backBtn.BtnRetour.Margin.Top,
+                        backBtn.BtnRetour.Margin.Right,
+                        backBtn.BtnRetour.Margin.Bottom);
                     
                 }
 
