@@ -175,10 +175,7 @@ namespace Launcher.ViewModels
             {
                 case EVisualState.Grid:
 
-                    var resourceDictionaryUri =
-                        "/Launcher.Core" +
-                        ";component/" + "Themes" + "/" + "Grid" + "/" + "gridTheme" + ".xaml";
-                    ResourceDictionary resourceDictionary = new ResourceDictionary { Source = new Uri(resourceDictionaryUri, UriKind.Relative) };
+                    ResourceDictionary resourceDictionary = new ResourceDictionary { Source = new Uri("/Launcher.Core;component/Themes/Grid/gridTheme.xaml", UriKind.Relative) };
                     Application.Current.Resources.MergedDictionaries.Clear();
                     Application.Current.Resources.MergedDictionaries.Add(resourceDictionary);
                     break;
