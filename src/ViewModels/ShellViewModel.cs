@@ -316,7 +316,7 @@ namespace Launcher.ViewModels
             string appPath = appModel.AppPath;
             if (appModel.AppPath.Contains("%"))
             {
-                var array = appModel.AppPath.Split('%', '%');
+                var array = appModel.AppPath.Split('%');
                 var envName = array[1];
                 var pathName = new DirectoryInfo(Environment.GetEnvironmentVariable(envName)).FullName;
                 appPath = pathName + array[2];
